@@ -100,6 +100,8 @@ public static class Scenes
         LuckDrawScript shop = Obj("LuckDraw", canvas).AddComponent<LuckDrawScript>();
         Fill(shop, null, "OpenBtn", "Page");
         Fill(shop, shop.Page.transform);
+        shop.AddReviveText.text = "+1";
+        shop.AddBrushText.text = shop.AddInvText.text = shop.AddConversionText.text = "+05:00";
 
         GameObject cat = Obj("Cat", canvas);
         cat.AddComponent<Button>();
@@ -195,7 +197,7 @@ public static class Scenes
         game._Sprint = Img("Sprint", canvas).gameObject.AddComponent<SprintScript>();
         game.SprintTipText = Obj("SprintTip", canvas);
         game.SprintTipText.AddComponent<Text>().text = "点击屏幕冲刺";
-        game._DistanceTextObs = Obj("DistanceText", canvas).AddComponent<DistanceTextObs>();
+        game._DistanceTextObs = Obj("DistanceTextObs", canvas).AddComponent<DistanceTextObs>();
         game._DistanceTextObs.gameObject.AddComponent<Text>();
         game._DistanceTextObs.gameObject.AddComponent<BoxCollider2D>();
 
@@ -248,6 +250,8 @@ public static class Scenes
         Fill(guide);
         guide.Guide2Prop = MakeProp(Obj("Guide2Prop", guide.Guide2.transform, 0, 0, 40, 40), 0);
         guide.Guide3Prop = MakeProp(Obj("Guide3Prop", guide.Guide3.transform, 0, 0, 40, 40), 1);
+        guide.Guide2.transform.localPosition = new Vector2(3840, 50);
+        guide.Guide3.transform.localPosition = new Vector2(5120, 50);
         guide.Guide2Prop.UnRemove = true;
         guide.Guide3Prop.UnRemove = true;
 

@@ -2294,6 +2294,7 @@ public class Game : MonoBehaviour {
             return;
         }
         MapMoveSpeed = CurrentMoveSpeed;
+        AddCurrentDistance = MinAddCurrentDistance;
         role.CancelAddSpeed(true);
     }
 

@@ -178,9 +178,10 @@ public class LuckDrawScript : MonoBehaviour
     {
         AudioControl.Instance.PlaySound("Sound_pop");
         Page.SetActive(false);
-        // Cancels every countdown and fade-in; the Is* flags are not reset here, so Init sets them
-        // again on the next Show.
+        // Cancels every countdown and fade-in, and clears the Is* flags with them; Init sets them
+        // again on the next Show for the boosts still running.
         CancelInvoke();
+        IsAddBrushCapacity = IsAddInvTime = IsAddConversion = false;
     }
 
     void Init()

@@ -6,13 +6,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time { get { return (float)Engine.now; } }
         public static float realtimeSinceStartup { get { return (float)Engine.now; } }
     }
 
-    public enum KeyCode { None, Space, Escape }
+    public enum KeyCode { Space }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
@@ -23,20 +22,19 @@ namespace UnityEngine
     /// <summary>Input state, set by the host; the down and up flags last one frame.</summary>
     public static class Input
     {
-        static readonly HashSet<int> down = new HashSet<int>(), up = new HashSet<int>(), held = new HashSet<int>();
+        static readonly HashSet<int> down = new HashSet<int>(), up = new HashSet<int>();
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition;
         public static Touch[] touches = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static bool GetMouseButtonDown(int button) { return down.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
-        public static bool GetMouseButton(int button) { return held.Contains(button); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
         public static void SetMouseButton(int button, bool pressed)
         {
-            if (pressed) { down.Add(button); held.Add(button); }
-            else { up.Add(button); held.Remove(button); }
+            if (pressed) down.Add(button);
+            else up.Add(button);
         }
 
         public static void PressKey(KeyCode key) { keys.Add(key); }
@@ -46,7 +44,6 @@ namespace UnityEngine
         internal static void Clear()
         {
             EndFrame();
-            held.Clear();
             mousePosition = new Vector3(0, 0);
             EventSystems.EventSystem.current.pointerOverGameObject = false;
         }
@@ -118,9 +115,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug

@@ -59,10 +59,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position;
     }
 
-    public class AxisEventData : BaseEventData
-    {
-        public Vector2 moveVector;
-    }
+    public class AxisEventData : BaseEventData { }
 
     public class EventTrigger : MonoBehaviour
     {

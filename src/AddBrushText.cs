@@ -17,7 +17,6 @@ public class AddBrushText : MonoBehaviour
     public void Show(Vector2 posi, int num)
     {
         CancelInvoke("FloatText");
-        gameObject.SetActive(true);
         _text.text = "+" + num;
         Color t_color = _text.color;
         t_color.a = 0;

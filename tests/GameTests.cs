@@ -125,7 +125,7 @@ public class GameTests : SceneTest
         Run("click AddSpeedBtn", "wait 0.4");
         Assert.Equal(48, Distance() - d);
         Assert.True(X("Eraser") < eraser);
-        Assert.True(Find("GhostContainer").transform.childCount > 0);
+        Assert.NotEmpty(Find("GhostContainer").transform.Cast<Transform>());
         float mask = Fill("AddSpeedBtnMask");
         Assert.InRange(mask, 0.4f, 0.7f);
         Run("click AddSpeedBtn");

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -90,9 +91,9 @@ public class StoryTests : SceneTest
         Assert.True(Base.Instance.GetDoodlingState("Doodling_2"));
         Assert.False(Base.Instance.GetDoodlingState("Doodling_3"));
         Run("click MenuBtn", "click Btn_BackHome", "wait 0.1", "click HandbookBtn");
-        Transform container = Find("Container").transform;
-        Assert.False(container.GetChild(2).GetComponent<HandBookItem>().LockObj.activeSelf);
-        Assert.True(container.GetChild(3).GetComponent<HandBookItem>().LockObj.activeSelf);
+        Transform[] items = Find("Container").transform.Cast<Transform>().ToArray();
+        Assert.False(items[2].GetComponent<HandBookItem>().LockObj.activeSelf);
+        Assert.True(items[3].GetComponent<HandBookItem>().LockObj.activeSelf);
         Run("click CloseBtn", "click EndlessBtn", "wait 0.1");
         Assert.Equal(Base.Endless, Base.Instance.GameMode);
         Assert.Equal("Game", SceneManager.GetActiveScene().name);

@@ -122,7 +122,6 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
         public Transform parent { get { return _parent; } }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 lossyScale
         {
@@ -150,7 +149,6 @@ namespace UnityEngine
             if (gameObject.activeInHierarchy) Engine.Activated(gameObject);
         }
 
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 

@@ -1196,12 +1196,12 @@ public class Game : MonoBehaviour {
                 {
                     RandomObsPosiY = 0;
                 }
+                RandomObsPosi.x = p_left;
                 if (w > 200)
                 {
                     RandomObsPosi.x += Random.Range(50, w - 100);
                 }
                 RandomObsPosi.y = RandomObsPosiY;
-                RandomObsPosi.x = p_left;
                 CurrentScreenObsCount ++;
                 DrawMap(ObstacleScript.Instance.Create(), RandomObsPosi, 50);
             }
@@ -1497,7 +1497,7 @@ public class Game : MonoBehaviour {
             GuideScript.Instance.Move(p_move);
         }
         //遍历所有物体并移动
-        for (int i = 0; i < MapBlocks.Count; i++)
+        for (int i = MapBlocks.Count - 1; i >= 0; i--)
         {
             GameObject block = MapBlocks[i];
             Vector2 m_Posi = block.GetComponent<RectTransform>().localPosition;
@@ -1518,7 +1518,7 @@ public class Game : MonoBehaviour {
             text.GetComponent<RectTransform>().localPosition = m_Posi;
         }
         //笔刷
-        for (int i = 0; i < Brushs.Count; i++)
+        for (int i = Brushs.Count - 1; i >= 0; i--)
         {
             GameObject brush = Brushs[i];
             Vector2 m_Posi = brush.GetComponent<RectTransform>().localPosition;
@@ -2378,7 +2378,7 @@ public class Game : MonoBehaviour {
     {
         if (GhostArr.Count > 0)
         {
-            for (int i = 0; i < GhostArr.Count; i++)
+            for (int i = GhostArr.Count - 1; i >= 0; i--)
             {
                 GameObject obj = GhostArr[i];
                 ChnageGhostColor(obj, i);
@@ -2535,7 +2535,7 @@ public class Game : MonoBehaviour {
 
     void Update()
     {
-        if(Input.GetKeyDown(KeyCode.Space))
+        if(Input.GetKeyDown(KeyCode.Space) && !SkipAnimBtn.gameObject.activeSelf && role.gameObject.activeSelf)
         {
             ChangeGameState();
         }

@@ -106,8 +106,8 @@ public class GuideScript : MonoBehaviour
         //计算手指移动速度
         Vector2 EndPosi = this.Guide0EndPosi.localPosition;
         Vector2 StartPosi = this.Guide0StartPosi.localPosition;
-        // Time is dx/dy, so each step is 0.1 * dy horizontally and 0.1 * dx vertically; e.g.
-        // dx=200, dy=100 gives steps of 10 and 20. Equal y values divide by zero.
+        // Time is dx/dy and both differences are divided by it, so each step runs along the path:
+        // e.g. dx=200, dy=100 gives steps of 10 and 5. Equal y values divide by zero.
         float time = (EndPosi.x - StartPosi.x)/(EndPosi.y - StartPosi.y);
         MoveVx = (EndPosi.x - StartPosi.x) / time * 0.1f;
         MoveVy = (EndPosi.y - StartPosi.y) / time * 0.1f;

@@ -136,12 +136,11 @@ public class ObstacleScript : MonoBehaviour
                 SelectNum.Add(25);
                 SelectNum.Add(27);
                 SelectNum.Add(28);
-            }else if ( P == 29200f ){
+            }else if ( P >= 29200f ){
                 SelectNum.Add(29);
             }
             // Random.Range with int bounds excludes the maximum, so every index in SelectNum can
-            // be chosen; an empty list (distance above 29200) leaves Count at 0 and the lookup
-            // fails.
+            // be chosen; from 29200 on the list holds only 29.
             int index= Random.Range(0,SelectNum.Count);
             res = (int)SelectNum[index];
         }
@@ -159,7 +158,7 @@ public class ObstacleScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Index 29 is the same prefab Story mode uses at exactly 29200.
+    /// Index 29 is the same prefab Story mode uses from 29200 on.
     /// </summary>
     public GameObject CreateRIP()
     {

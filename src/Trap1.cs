@@ -61,9 +61,8 @@ public class Trap1 : MapBlock
         float UpBaseH = 80;
         float UpHH =  Game.Instance.ScreenHeight / 2f;
 
-        // The right side's upper bound is 50 lower, so the two sides of the top trap usually
-        // differ in height.
-        float UpW2 = UnityEngine.Random.Range(50, UpHH - 50);//左下边框高度
+        // Both bounds leave room for the 80-unit gap, so the top borders keep at least 20.
+        float UpW2 = UnityEngine.Random.Range(50, UpHH - 100);//左下边框高度
         float UpW4 = UnityEngine.Random.Range(50, UpHH - 100);//右下边框高度
 
         // Each side is split into a top and bottom border around an 80-unit gap. Example:

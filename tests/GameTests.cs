@@ -56,6 +56,14 @@ public class GameTests : SceneTest
         x = block.localPosition.x;
         Host.Wait(Host.FrameTime);
         Assert.Equal(-3.2f, block.localPosition.x - x, 3);
+
+        // The trap1 top borders keep room above the 80-unit gap whatever the random height.
+        Trap1 trap1 = Game.Instance.Trap1Prefab.GetComponent<Trap1>();
+        for (int i = 0; i < 100; i++)
+        {
+            trap1.SetSize(400);
+            Assert.InRange(trap1.UpLeftTopBox.size.y, 20, 360);
+        }
     }
 
     [Fact]
